@@ -109,12 +109,12 @@ namespace J1939TestApp
 
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
-                            // A bound that is not a multiple of the step moves away from zero to
-                            // the next multiple, because int division truncates toward zero. With
-                            // step 1000 a max of 8032 becomes (8 + 1) * 1000 = 9000. With step 2 a
-                            // min of 3 becomes 4 and a min of -3 becomes (-1 - 1) * 2 = -4.
+                            // A bound that is not a multiple of the step moves to a multiple below a
+                            // min or above a positive max. With step 1000 a max of 8032 becomes
+                            // (8 + 1) * 1000 = 9000. With step 2 a min of 3 becomes 2 and a min of
+                            // -3 becomes (-1 - 1) * 2 = -4, as int division truncates toward zero.
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -137,7 +137,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -160,7 +160,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -182,7 +182,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -207,7 +207,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -230,7 +230,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -253,7 +253,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -276,7 +276,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -298,7 +298,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -320,7 +320,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -343,7 +343,7 @@ namespace J1939TestApp
                         if (aGauge1.MinValue % aGauge1.ScaleLinesMajorStepValue != 0)
                         {
                             if (aGauge1.MinValue > 0)
-                                aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) + 1) * aGauge1.ScaleLinesMajorStepValue;
+                                aGauge1.MinValue = ((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) * aGauge1.ScaleLinesMajorStepValue;
                             else
                                 aGauge1.MinValue = (((int)aGauge1.MinValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
@@ -499,13 +499,13 @@ namespace J1939TestApp
 
                     double pdouble;
 
-                    // The raw value is scaled by multiplier before resolution and offset apply, so
-                    // the needle moves on the same divided scale set in Form3_Load. With raw
+                    // The raw value and the offset are both scaled by multiplier, so the needle
+                    // moves on the same divided scale set in Form3_Load. With raw
                     // 20000, multiplier .001 and resolution 0.125, the needle sits at 2.5 on an
                     // "x1000" dial.
                     pdouble = multiplier * unparm;
 
-                    aGauge1.Value = (float)(pdouble * Convert.ToDouble(resolution) + Convert.ToDouble(offset));
+                    aGauge1.Value = (float)(pdouble * Convert.ToDouble(resolution) + multiplier * Convert.ToDouble(offset));
 
                     aGauge1.Cap_Idx = 0;
 

@@ -94,7 +94,7 @@ namespace J1939TestApp
                         {
                             // BitsLen is the product of the numbers on either side of 'x', so
                             // "2x8" gives 16. If there is no 'x', BitsLen is not set.
-                            wParamFrm.BitsLen = (ushort)(Convert.ToUInt16(s[4].Substring(0, i)) * Convert.ToUInt16(s[4].Substring(i + 1, s[4].Length - i - 1)));
+                            wParamFrm.BitsLen = (ushort)(Convert.ToUInt16(s[4].Substring(0, i)) * Convert.ToUInt16(s[4].Substring(i + 1, s[4].Length - i - 1).TrimEnd(';')));
                             break;
                         }
                     }
@@ -145,7 +145,7 @@ namespace J1939TestApp
                             // Unlike the numeric form, the state form keeps both numbers
                             // separately, with the left one in column 0.
                             wStateParamFrm.paramsBitsLen[0, 0] = Convert.ToUInt16(s[4].Substring(0, i));
-                            wStateParamFrm.paramsBitsLen[0, 1] = Convert.ToUInt16(s[4].Substring(i + 1, s[4].Length - i - 1));
+                            wStateParamFrm.paramsBitsLen[0, 1] = Convert.ToUInt16(s[4].Substring(i + 1, s[4].Length - i - 1).TrimEnd(';'));
                             break;
                         }
                     }

@@ -32,6 +32,8 @@ namespace J1939TestApp.Tests
             foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
                 form.Close();
             glVars.wItemsTable.Clear();
+            foreach (string pid in new[] { "45", "100", "191", "300", "301" })
+                glVars.J1587base.Remove(pid);
         }
 
         private static frmMain Start()
@@ -113,16 +115,23 @@ namespace J1939TestApp.Tests
             dial = Get<AGauge>(distance, "aGauge1");
             Assert.Equal(new float[] { 0, 700, 50 }, new[] { dial.MinValue, dial.MaxValue, dial.ScaleLinesMajorStepValue });
             Assert.Equal("x1000000 km", Get<Label>(distance, "label1").Text);
+
+            // A single field may end with the ';' that ends each field.
+            glVars.J1587base["100"] = new[] { "Terminated", "G", "1", "0 to 127.5", "1x8;", "0.5", "0", "psi", "1", "1000" };
+            Assert.Equal(8, ((Form3)Watch("100")).BitsLen);
         }
 
         [Fact]
-        public void Watch_TwoGroupStateRow_OpensStateWindowWithItsGroups()
+        public void Watch_StateRows_OpenStateWindowsWithTheirFields()
         {
             Form6 brake = (Form6)Watch("70");
             Assert.Equal(new ushort[,] { { 1, 7 }, { 1, 1 } }, brake.paramsBitsLen);
             Assert.Equal(new[] { "Reserved", "Parking Brake" }, brake.parameters);
             Assert.Equal(new[] { "Reserved", "Off;Set" }, brake.values);
             Assert.Equal(2, brake.ParamsNum);
+
+            glVars.J1587base["45"] = new[] { "Terminated", "S", "1", "", "4x2;", "A;B;C;D", "Off;On;Error;Not available", "", "1", "1000" };
+            Assert.Equal(new ushort[,] { { 4, 2 } }, ((Form6)Watch("45")).paramsBitsLen);
         }
 
         [Fact]
@@ -130,20 +139,12 @@ namespace J1939TestApp.Tests
         {
             glVars.J1587base["300"] = new[] { "Page 2 numeric", "G", "1", "0 to 100", "1x8", "1", "0", "", "1", "100" };
             glVars.J1587base["301"] = new[] { "Page 2 states", "S", "1", "", "1x2", "A", "Off;On;Error;Not available", "", "1", "100" };
-            try
-            {
-                foreach (string pid in new[] { "190", "44", "300", "301", "84" })
-                    Watch(pid);
-                string[] expected = { "8 172 0 190", "8 172 0 44", "8 172 255 0 44", "8 172 255 0 45" };
-                Pump(() => expected.All(File.ReadAllLines(busOut).Contains), 3000);
-                Assert.Subset(File.ReadAllLines(busOut).ToHashSet(), expected.ToHashSet());
-                Assert.DoesNotContain("8 172 0 84", File.ReadAllLines(busOut));
-            }
-            finally
-            {
-                glVars.J1587base.Remove("300");
-                glVars.J1587base.Remove("301");
-            }
+            foreach (string pid in new[] { "190", "44", "300", "301", "84" })
+                Watch(pid);
+            string[] expected = { "8 172 0 190", "8 172 0 44", "8 172 255 0 44", "8 172 255 0 45" };
+            Pump(() => expected.All(File.ReadAllLines(busOut).Contains), 3000);
+            Assert.Subset(File.ReadAllLines(busOut).ToHashSet(), expected.ToHashSet());
+            Assert.DoesNotContain("8 172 0 84", File.ReadAllLines(busOut));
         }
 
         [Fact]
@@ -186,9 +187,13 @@ namespace J1939TestApp.Tests
         {
             Form3 rpm = (Form3)Watch("190");
             AGauge dial = Get<AGauge>(rpm, "aGauge1");
-            Send("128 190 32 78");
-            Pump(() => dial.Value == 5);
+            // The offset is scaled with the raw value on an "x1000" dial: 20000 - 1000 shows 19.
+            glVars.J1587base["191"] = new[] { "Offset", "G", "1", "-1000 to 64535", "2x8", "1", "-1000", "RPM", "1", "1000" };
+            AGauge offsetDial = Get<AGauge>(Watch("191"), "aGauge1");
+            Send("128 190 32 78 191 32 78");
+            Pump(() => dial.Value == 5 && offsetDial.Value == 19);
             Assert.Equal(new[] { "5000", "RPM" }, dial.CapsText.Take(2));
+            Assert.Equal("19000", offsetDial.CapsText[0]);
             Assert.Equal("Response from MID: 128 (Engine #1)", Status(rpm));
 
             Pump(() => glVars.resetGauges, 6000);
