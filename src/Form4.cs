@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using System.Security.Cryptography;
 using System.Collections;
 
 namespace J1939TestApp
@@ -55,10 +54,10 @@ namespace J1939TestApp
         {
             if (dataGridView1.CurrentCell == null)
                 return;
-            int rword = dataGridView1.CurrentCell.RowIndex;
+            int rowIndex = dataGridView1.CurrentCell.RowIndex;
             // The key is rebuilt from the ushort in the PID cell, so this lookup only finds
             // entries whose keys are plain decimal strings without leading zeros.
-            string[] s = (string[])glVars.J1587base[(string)dataGridView1.Rows[rword].Cells[0].Value.ToString()];
+            string[] s = (string[])glVars.J1587base[dataGridView1.Rows[rowIndex].Cells[0].Value.ToString()];
             if (s[1] == "G")// parameter type
             {
                 wParamFrm = new Form3();
@@ -67,13 +66,13 @@ namespace J1939TestApp
                 {
                     // Add throws if the PID is already present. The catch keeps the earlier list
                     // and drops this new one.
-                    glVars.wItemsTable.Add(dataGridView1.Rows[rword].Cells[0].Value.ToString(), itmList);     // Pid key
+                    glVars.wItemsTable.Add(dataGridView1.Rows[rowIndex].Cells[0].Value.ToString(), itmList);     // Pid key
                 }
                 catch (Exception)
                 {
                 }
-                wParamFrm.Text = dataGridView1.Rows[rword].Cells[1].Value.ToString();
-                wParamFrm.wPID = dataGridView1.Rows[rword].Cells[0].Value.ToString();
+                wParamFrm.Text = dataGridView1.Rows[rowIndex].Cells[1].Value.ToString();
+                wParamFrm.wPID = dataGridView1.Rows[rowIndex].Cells[0].Value.ToString();
                 // num ends as the count of ';' when any is present, so each field ends with its
                 // own ';'. For example, "8x1;" gives 1 and "4x1;4x1;" gives 2, but "4x1;4x1" also
                 // gives only 1.
@@ -120,13 +119,13 @@ namespace J1939TestApp
                 Hashtable itmList = new Hashtable();
                 try
                 {
-                    glVars.wItemsTable.Add(dataGridView1.Rows[rword].Cells[0].Value.ToString(), itmList);     // Pid key
+                    glVars.wItemsTable.Add(dataGridView1.Rows[rowIndex].Cells[0].Value.ToString(), itmList);     // Pid key
                 }
                 catch (Exception)
                 {
                 }
-                wStateParamFrm.Text = dataGridView1.Rows[rword].Cells[1].Value.ToString();
-                wStateParamFrm.wPID = dataGridView1.Rows[rword].Cells[0].Value.ToString();
+                wStateParamFrm.Text = dataGridView1.Rows[rowIndex].Cells[1].Value.ToString();
+                wStateParamFrm.wPID = dataGridView1.Rows[rowIndex].Cells[0].Value.ToString();
                 byte num = 1;
                 for (int i = 0; i < s[4].Length; i++)        // bits number
                 {
