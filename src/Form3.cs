@@ -46,7 +46,7 @@ namespace J1939TestApp
         /// </summary>
         private void Form3_Load(object sender, EventArgs e)
         {
-            uint MaxValueLabelLength=0;
+            uint ScaleSpan=0;
 
             for (int x = 0; x < dataRange.Length; x++)
             {
@@ -67,14 +67,14 @@ namespace J1939TestApp
                     {
                         aGauge1.MinValue /= 1000000;
                         aGauge1.MaxValue /= 1000000;
-                        label1.Text = ("x1000000 " + units);
+                        label1.Text = "x1000000 " + units;
                         multiplier = .000001;
                     }
                     else if (aGauge1.MaxValue > 10000)
                     {
                         aGauge1.MinValue /= 1000;
                         aGauge1.MaxValue /= 1000;
-                        label1.Text = ("x1000 " + units);
+                        label1.Text = "x1000 " + units;
                         multiplier = .001;
                     }
                     
@@ -82,26 +82,26 @@ namespace J1939TestApp
                     // The span is truncated to a whole number after any scaling. "0 to 64255"
                     // becomes 0 to 64.255 with a span of 64, which picks a step of 5. Floor and
                     // ceiling then give bounds of 0 to 65.
-                    MaxValueLabelLength = (uint)(aGauge1.MaxValue - aGauge1.MinValue);
+                    ScaleSpan = (uint)(aGauge1.MaxValue - aGauge1.MinValue);
 
                     // The sub-unit steps leave the bounds as rounded. The snapping used by the
                     // other branches casts the step to int, which would be zero here.
-                    if (MaxValueLabelLength <= 1)
+                    if (ScaleSpan <= 1)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 0.1F;
                         break;
                     }
 
-                    else if (MaxValueLabelLength <= 3)
+                    else if (ScaleSpan <= 3)
                     {
                         aGauge1.ScaleLinesMajorStepValue = .2F;
                         break;
                     }
-                    else if (MaxValueLabelLength <= 5)
+                    else if (ScaleSpan <= 5)
                     {
                         aGauge1.ScaleLinesMajorStepValue = .5F;
                     }
-                    else if (MaxValueLabelLength <= 15)
+                    else if (ScaleSpan <= 15)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 1;
                         aGauge1.MinValue = (float)Math.Floor(aGauge1.MinValue);
@@ -127,7 +127,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 30)
+                    else if (ScaleSpan <= 30)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 2;
 
@@ -150,7 +150,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 75)
+                    else if (ScaleSpan <= 75)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 5;
 
@@ -173,7 +173,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 150)
+                    else if (ScaleSpan <= 150)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 10;
                         aGauge1.MinValue = (float)Math.Floor(aGauge1.MinValue);
@@ -195,7 +195,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 300)
+                    else if (ScaleSpan <= 300)
                     {
                         // From a step of 25 up, bounds are rounded to the nearest whole number
                         // instead of floored and ceiled, before snapping to the step.
@@ -220,7 +220,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 750)
+                    else if (ScaleSpan <= 750)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 50;
 
@@ -243,7 +243,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 1500)
+                    else if (ScaleSpan <= 1500)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 100;
 
@@ -266,7 +266,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 3000)
+                    else if (ScaleSpan <= 3000)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 250;
 
@@ -289,7 +289,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 7500)
+                    else if (ScaleSpan <= 7500)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 500;
                         aGauge1.MinValue = (float)Math.Round(aGauge1.MinValue, 0);
@@ -311,7 +311,7 @@ namespace J1939TestApp
                                 aGauge1.MaxValue = (((int)aGauge1.MaxValue / (int)aGauge1.ScaleLinesMajorStepValue) - 1) * aGauge1.ScaleLinesMajorStepValue;
                         }
                     }
-                    else if (MaxValueLabelLength <= 15000)
+                    else if (ScaleSpan <= 15000)
                     {
                         aGauge1.ScaleLinesMajorStepValue = 1000;
                         aGauge1.MinValue = (float)Math.Round(aGauge1.MinValue, 0);
@@ -428,14 +428,12 @@ namespace J1939TestApp
                 
                 aGauge1.CapText = aGauge1.MinValue.ToString();
 
-                Point p = new Point();
                 // This allows about 7 pixels per character plus 2, and slot 1 is placed that far
                 // plus 3 to the right of slot 0. For "0" that puts it 12 pixels over. Slot 0's
                 // position must be read before Cap_Idx switches to 1.
                 int Cap1_Length = aGauge1.CapText.Length * 7 + 2;
 
-                p.Y = aGauge1.CapPosition.Y;
-                p.X = aGauge1.CapPosition.X;
+                Point p = aGauge1.CapPosition;
 
                 aGauge1.Cap_Idx = 1;
                 aGauge1.CapPosition = new Point(p.X + Cap1_Length + 3, p.Y); 
@@ -447,7 +445,7 @@ namespace J1939TestApp
 
             else
             {
-                Hashtable wVars = new Hashtable();
+                Hashtable wVars;
                 // Only the lookup of this PID's table is under the lock.
                 lock (glVars.wItemsSynch)
                 {
@@ -494,32 +492,26 @@ namespace J1939TestApp
                     // the raw value is 32 + 78 * 256 = 20000. Only four bytes fit in the UInt32.
                     for (int i = 0; i < params_bytes.Count; i++)
                     {
-                        unparm = unparm + (UInt32)((byte)params_bytes[i] * Math.Pow(256, i));
+                        unparm = unparm + (UInt32)(params_bytes[i] * Math.Pow(256, i));
                     }
-
-                    double pdouble;
 
                     // The raw value and the offset are both scaled by multiplier, so the needle
                     // moves on the same divided scale set in Form3_Load. With raw
                     // 20000, multiplier .001 and resolution 0.125, the needle sits at 2.5 on an
                     // "x1000" dial.
-                    pdouble = multiplier * unparm;
-
-                    aGauge1.Value = (float)(pdouble * Convert.ToDouble(resolution) + multiplier * Convert.ToDouble(offset));
+                    aGauge1.Value = (float)(multiplier * unparm * Convert.ToDouble(resolution) + multiplier * Convert.ToDouble(offset));
 
                     aGauge1.Cap_Idx = 0;
 
                     // Dividing by multiplier undoes the dial scaling, so the caption shows the
                     // full value to one decimal. For example, 2.5 / .001 gives "2500".
-                    aGauge1.CapText = (Math.Round(aGauge1.Value/multiplier,1)).ToString();
+                    aGauge1.CapText = Math.Round(aGauge1.Value/multiplier,1).ToString();
 
-                    Point p = new Point();
                     // Same placement as the reset branch, but at 6 pixels per character. "2500"
                     // shifts the units 6 * 4 + 2 + 3 = 29 pixels right of the value.
                     int Cap1_Length = aGauge1.CapText.Length * 6 + 2;
 
-                    p.Y = aGauge1.CapPosition.Y;
-                    p.X = aGauge1.CapPosition.X;
+                    Point p = aGauge1.CapPosition;
 
                     aGauge1.Cap_Idx = 1;
                     aGauge1.CapPosition = new Point(p.X + Cap1_Length + 3, p.Y); 
@@ -550,7 +542,7 @@ namespace J1939TestApp
             // Six bytes are allocated, but sPILen (4 or 5) sets how many are sent.
             byte[] snd_buf = new byte[6]; 
             snd_buf[0] = 0x08;
-            snd_buf[1] = (byte)glVars.MID;
+            snd_buf[1] = glVars.MID;
 
             UInt16 parameter;
 
