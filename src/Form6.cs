@@ -188,10 +188,7 @@ namespace J1939TestApp
 						this.Controls.Add( lblParam );
 
                         // and position the value to go to the right.
-						Point valueLoc = new Point();
-						valueLoc.X += lblParam.Location.X + lblParam.Width + 20;
-						valueLoc.Y += lblParam.Location.Y;
-						lblValue[Param_Index].Location = valueLoc;
+						lblValue[Param_Index].Location = new Point(lblParam.Location.X + lblParam.Width + 20, lblParam.Location.Y);
 						lblValue[Param_Index].Text = "NA";
 						this.Controls.Add( lblValue[Param_Index] );
 
@@ -253,12 +250,12 @@ namespace J1939TestApp
 			byte [] pCmd = new byte[6];			
 
 			pCmd[0] = 8;
-			pCmd[1] = (byte)glVars.MID;
-			ushort PIDorSID;
+			pCmd[1] = glVars.MID;
+			ushort PID;
 
 			try
 			{
-				PIDorSID = Convert.ToUInt16(wPID);
+				PID = Convert.ToUInt16(wPID);
 			}
 			catch (Exception)
 			{
@@ -269,23 +266,23 @@ namespace J1939TestApp
 
 			}
             //These lines generate the actual message request.
-            if (PIDorSID > 255)
+            if (PID > 255)
             {
-                //yep, its a PID
+                //a page 2 PID
                 pCmd[2] = 255;		
                 pCmd[3] = 0;
                 // The cast keeps only the low byte. For example wPID "300" sends 8, MID, 255, 0,
                 // 44 with length 5.
-                pCmd[4] = (byte)PIDorSID;
+                pCmd[4] = (byte)PID;
                 // msgLen counts the bytes actually sent, so the sixth element of pCmd is never
                 // transmitted.
                 msgLen = 5;
             }
             else
             {
-                //its a SID
+                //a page 1 PID
                 pCmd[2] = 0;		
-                pCmd[3] = (byte)PIDorSID;
+                pCmd[3] = (byte)PID;
                 msgLen = 4;
             }
 
@@ -342,7 +339,7 @@ namespace J1939TestApp
 			}
 			else
 			{
-				Hashtable wMyItems = new Hashtable();
+				Hashtable wMyItems;
 
 				// Only the lookup in the shared table is done under the lock.
 				lock (glVars.wItemsSynch)	//use a lock on those items
@@ -420,15 +417,10 @@ namespace J1939TestApp
                                 // use the mask to isolate the bits for this parameter
 							    value[Literal_Param] = (byte)((wResult & mask) >> bitPosition);
 
-                                // find the virtual array for current User (form) Param
-                                List<String> localValuesArray = new List<string>();
-                                // The decoded field value is used as an index into this list, so
-                                // the list needs at least 2^bitLength entries or the lookup
-                                // throws.
-                                localValuesArray = lblValuesArray[Param_Num];
-
-                                // use the bits value extracted for this parameter as array index and ...
-                                lblValue[Param_Num].Text = localValuesArray[(int)value[Literal_Param]];
+                                // use the bits value extracted for this parameter as index into the
+                                // values of the current User (form) Param. The list needs at least
+                                // 2^bitLength entries or the lookup throws.
+                                lblValue[Param_Num].Text = lblValuesArray[Param_Num][value[Literal_Param]];
 							
                                 // determine the final location and size of the param value widget
 							    maxLeft = ( lblValue[Param_Num].Location.X + lblValue[Param_Num].Width > maxLeft ) ? lblValue[Param_Num].Location.X + lblValue[Param_Num].Width : maxLeft;
