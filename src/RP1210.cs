@@ -18,7 +18,7 @@ namespace J1939TestApp
         public static extern short RP1210_SendMessage(short nClientID, byte[] fpchClientMessage, short nMessageSize, short nNotifyStatusOnTx, short nBlockOnSend);
 
         [DllImport("RP1210")]
-        public static extern short RP1210_ReadMessage(short nClientID, byte[] fpchAPIMessage, short nBufferSize, short nBlockOnSend);
+        public static extern short RP1210_ReadMessage(short nClientID, byte[] fpchAPIMessage, short nBufferSize, short nBlockOnRead);
 
         [DllImport("RP1210")]
         public static extern short RP1210_GetErrorMsg(short ErrorCode, out byte fpchDescription);
